@@ -1,0 +1,44 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+namespace Client.Framework.Native.Platform
+{
+	/// <summary>
+	/// NativeHelperEditor.
+	/// </summary>
+	public class NativeHelperEditor : MonoBehaviour, INativeHelper
+	{
+		public const string targetName = "Editor";
+
+		/// <summary>
+		/// Both notification calls have empty bodies here.
+		/// </summary>
+		public void SetLocalNotification(string comment, DateTime dateTime)
+		{
+		}
+
+		public void ClearLocalNitification()
+		{
+		}
+
+		//================================================
+		// Tweet
+		//================================================
+		public void Tweet(string text, string url, string img_file, string callback_obj, string callback_method)
+		{
+			// The coroutine reports "success" after 1 s regardless of the share page's outcome.
+			StartCoroutine(this.waitSendMessage(1.0f, callback_obj, callback_method, "success"));			
+			Application.OpenURL("http://twitter.com/intent/tweet?text=" + WWW.EscapeURL(text + " " + url));
+		}
+
+		IEnumerator waitSendMessage (float interval, string callback_obj, string callback_method, string result)
+		{
+			yield return new WaitForSeconds (interval);
+			// GameObject.Find returns the first active object with that name.
+			GameObject obj = GameObject.Find(callback_obj);
+			obj.SendMessage( callback_method, result);
+			yield break;
+		}
+	}
+}

@@ -1,0 +1,57 @@
+using UnityEngine;
+using System;
+using Client.Framework.Core;
+using Client.Framework.Dao;
+using Client.Game.Model;
+using Client.Game.Dialog;
+
+namespace Client.Game.Common
+{
+	/// <summary>
+	/// Shows the day counter and opens the menu.
+	/// </summary>
+	public class HeaderView : MonoBehaviour
+	{
+		[SerializeField]
+		private UnityEngine.UI.Text dayText;
+		
+		[SerializeField]
+		private MenuDialog dialog;
+	
+		void Start()
+		{
+			CalcTotalDays();
+		}
+		
+		public void OnClickMenu()
+		{
+			// A second click while the menu is open is ignored.
+			if(dialog.gameObject.activeSelf)	{ return; }
+			
+			dialog.Show(() =>
+			{
+			});
+		}
+	
+		public void CalcTotalDays()
+		{
+			// 開始日.
+			if(string.IsNullOrEmpty(UserData.Instance.GetString("start_day")))
+			{
+				// 開始は今日とする.
+				var now = DateTime.Now;
+				// The date is saved in the current culture's short format and parsed back with
+				// DateTime.Parse, so a change of culture can break parsing.
+				UserData.Instance.SetString("start_day",now.ToShortDateString(),true);
+			}
+			
+			var date = DateTime.Parse(UserData.Instance.GetString("start_day"));
+			var span = (DateTime.Now - date);
+			
+			// The start day counts as day 1, so 36 hours after the start date shows 第2天.
+			var totalDays = (int)span.TotalDays + 1;
+			dayText.text = "第" + totalDays.ToString() + "天";
+			Debug.Log("经过天数" + totalDays + "天");
+		}
+	}
+}

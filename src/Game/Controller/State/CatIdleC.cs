@@ -1,0 +1,78 @@
+using UnityEngine;
+using Client.Framework.Core;
+using Client.Framework.Actor;
+using Client.Game.Actor;
+using Client.Game.Controller.UI;
+
+namespace Client.Game.Controller.State
+{
+    /// <summary>
+    /// Sitting idle: counts down, reacts to touch, then walks away; the touch ending also leads
+    /// straight to CatMove.
+    /// </summary>
+    public class CatIdleC : BaseFSM
+    {
+        public CatIdleC()
+        {
+        }
+
+        public override void OnStart(Base3DActor self)
+        {
+            Debug.Log("IdleC");
+            var actor = (CatActor)self;
+            actor.catView.SetAnimation(CatActor.AnimationKey.C_idle.ToString());
+            actor.step = 0;
+            actor.idleTime = AMath.FRand(3.0f, 10.0f, 1000);
+            actor.UpdateWeight(actor.GetCurrentWeight());
+            // This marker tells CatMove to clamp the target to floor height.
+            actor.targetPosition = new Vector2(-1, -1); //特殊座標
+            GameSingleton<TalkManager>.Instance.SetState(actor, actor.state.stateName, TalkManager.SubState.Normal);
+        }
+
+        public override void OnUpdate(Base3DActor self)
+        {
+            var actor = (CatActor)self;
+            actor.UpdateDispParam();
+            switch (actor.step)
+            {
+                case 0:
+                    // The countdown runs even when a change request or touch wins this frame.
+                    actor.idleTime -= Time.deltaTime;
+
+                    if (actor.IsChangeState())
+                    {
+                        actor.ChangeState(actor.changeRequest);
+                        return;
+                    }else if (actor.TouchActionStart())
+                    {
+                        actor.catView.SetHappyEffect(true);
+                        actor.LookAtCamera(CatActor.LookAt.Fast);
+                        actor.catView.SetAnimation(CatActor.AnimationKey.C_wriggling.ToString());
+                        GameSingleton<TalkManager>.Instance.SetState(actor, actor.state.stateName, TalkManager.SubState.Touch);
+                        actor.step = 1;
+                    }else if(actor.idleTime <= 0.0f)
+                    {
+                        // Step 2 has no case, so updates do nothing until the state change takes
+                        // effect.
+                        actor.step = 2;
+                        actor.SetNormalMove();
+                        actor.ChangeState(CatActor.State.CatMove);
+                    }
+                    break;
+                case 1:
+                    if (actor.TouchActionEnd())
+                    {
+                        actor.step = 2;
+                        actor.catView.SetHappyEffect(false);
+                        actor.SetNormalMove();
+                        actor.ChangeState(CatActor.State.CatMove);
+                    }
+                    break;
+            }
+        }
+
+        public override void OnDestroy(Base3DActor self)
+        {
+        }
+    }
+}
