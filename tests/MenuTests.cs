@@ -36,7 +36,8 @@ namespace CatGame.Tests
             Assert.Contains("MenuButton3: 镜头转动速度 x1.20", screen);
             Assert.Contains("camera speed: saved 12  applied x1.20", screen);
 
-            string output = Game.Run(save, "", "click OkButton", "show", "click MenuButton", "click MenuButton4",
+            // A development build's reset clears the whole save; the first cat's lottery must still draw.
+            string output = Game.Run(save, "--dev", "click OkButton", "show", "click MenuButton", "click MenuButton4",
                 "click YesNoDialog/YesButton", "click YesNoDialog/YesButton", "wait 3", "show");
             string restarted = output.Substring(0, output.LastIndexOf("level: ", StringComparison.Ordinal));
             Assert.Contains("cat 0 \"小白\"", restarted);
@@ -44,6 +45,8 @@ namespace CatGame.Tests
             screen = Game.LastShow(output);
             Assert.Contains("scene state: Tutorial", screen);
             Assert.Contains("cat 0 \"名無しのねこ\"", screen);
+            Assert.Contains("dialogs: OkDialog", screen);
+            Assert.DoesNotContain("Exception", output);
         }
 
         [Fact]

@@ -8,7 +8,8 @@ namespace Client.Game.Model
     /// <summary>
     /// The skills table in menu order. Ids rise with the order: first the unlock chain of cat
     /// actions and helper purchases (0 and 1 learned from the start), then the entries bought
-    /// each time. An entry is learned when EnableAction{id} is saved as 1.
+    /// each time. An entry is learned when EnableAction{id} is saved as 1; id 1 is always
+    /// learned, as in ActionDialog, so the lottery never draws from an empty list.
     /// </summary>
     public class ActionData : Singleton<ActionData>
     {
@@ -124,7 +125,7 @@ namespace Client.Game.Model
 
         private static bool IsEnable(int id)
         {
-            return UserData.Instance.GetInt(GameConfig.SaveKey.EnableAction.ToString() + id, 0) == 1;
+            return id == 1 || UserData.Instance.GetInt(GameConfig.SaveKey.EnableAction.ToString() + id, 0) == 1;
         }
     }
 }
