@@ -26,9 +26,6 @@ namespace CatGameHost
         /// <summary>True after `quit` or once the game called Application.Quit (the back key).</summary>
         public bool Finished { get { return quit || EngineHost.QuitRequested; } }
 
-        /// <summary>The master-data server stand-in in server/auto mode, else null.</summary>
-        public MasterServerStandIn MasterServer { get { return masterServer; } }
-
         /// <summary>
         /// Starts the game with saves under saveDir; dev makes a development build (debug menu);
         /// master chooses MasterManager's loader (server/auto read the master data from a stand-in

@@ -13,7 +13,6 @@ namespace UnityEngine
             "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
 
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static bool isEditor { get { return false; } }
         public static string persistentDataPath { get { return EngineHost.PersistentDataPath; } }
         public static string loadedLevelName { get { return Engine.loadedLevel; } }
 

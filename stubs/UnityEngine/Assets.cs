@@ -1,5 +1,4 @@
-// Part of the plain stand-in for the Unity engine: blank assets (textures, sprites, fonts, materials, text).
-using System.Collections.Generic;
+// Part of the plain stand-in for the Unity engine: blank assets (textures, sprites, materials, text).
 using System.Text;
 
 namespace UnityEngine
@@ -33,28 +32,15 @@ namespace UnityEngine
         }
     }
 
-    public class Font : Object
-    {
-    }
-
     public class Material : Object
     {
-        readonly Dictionary<string, object> props = new Dictionary<string, object>();
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-        public Texture mainTexture { get { return props.TryGetValue("_MainTex", out var v) ? (Texture)v : null; } set { props["_MainTex"] = value; } }
-        public void SetColor(string n, Color c) { props[n] = c; }
-        public Color GetColor(string n) { return props.TryGetValue(n, out var v) ? (Color)v : Color.white; }
-        public void SetFloat(string n, float f) { props[n] = f; }
-        public float GetFloat(string n) { return props.TryGetValue(n, out var v) ? (float)v : 0f; }
+        public Texture mainTexture { get; set; }
     }
 
     public class TextAsset : Object
     {
         readonly byte[] m_Bytes;
-        public TextAsset() : this("") { }
-        public TextAsset(string text) { m_Bytes = Encoding.UTF8.GetBytes(text); }
         internal TextAsset(byte[] bytes, string name) { m_Bytes = bytes; this.name = name; }
-        public byte[] bytes { get { return m_Bytes; } }
         // a UTF-8 byte order mark is dropped, as Unity does
         public string text { get { return Encoding.UTF8.GetString(m_Bytes).TrimStart('\uFEFF'); } }
         public override string ToString() { return text; }

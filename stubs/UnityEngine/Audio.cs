@@ -16,21 +16,19 @@ namespace UnityEngine
         public float volume = 1f;
         public bool mute;
         public bool loop;
-        bool playing, paused;
+        bool playing;
         float time;
 
         public AudioSource() { all.Add(this); }
 
-        public bool isPlaying { get { return playing && !paused; } }
+        public bool isPlaying { get { return playing; } }
 
         public void Play()
         {
             playing = clip != null;
-            paused = false;
             time = 0f;
         }
-        public void Stop() { playing = false; paused = false; }
-        public void Pause() { paused = true; }
+        public void Stop() { playing = false; }
 
         // a clip plays until its length has passed, or on while loop is set
         internal static void Step()

@@ -68,7 +68,6 @@ namespace UnityEngine
         public static void LoadLevel(string name) { Engine.LoadLevelNow(name); }
 
         public static void SetTouches(params Touch[] touches) { Input.SetTouches(touches); }
-        public static void SetMouse(Vector3 position, bool button0) { Input.SetMouse(position, button0); }
         public static void PressKey(KeyCode key) { Input.PressKey(key); }
 
         public static void SetPause(bool paused)
@@ -406,9 +405,7 @@ namespace UnityEngine
         public static float time { get { return (float)timeD; } }
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float unscaledTime { get { return (float)realD; } }
         public static float realtimeSinceStartup { get { return (float)realD; } }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
 

@@ -1,4 +1,4 @@
-// Part of the plain stand-in for the Unity engine: Input (touches, mouse, keys), fed by EngineHost.SetTouches/SetMouse/PressKey.
+// Part of the plain stand-in for the Unity engine: Input (touches, keys), fed by EngineHost.SetTouches/PressKey.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -12,32 +12,25 @@ namespace UnityEngine
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
     public static class Input
     {
         static Touch[] nextTouches = new Touch[0], touchList = new Touch[0], lastTouches = new Touch[0];
-        static Vector3 nextMouse, mouse;
-        static bool nextButton, button, lastButton;
         static readonly HashSet<KeyCode> nextKeys = new HashSet<KeyCode>(), keys = new HashSet<KeyCode>();
 
-        public static bool multiTouchEnabled { get; set; } = true;
         public static int touchCount { get { return touchList.Length; } }
-        public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
         public static Touch GetTouch(int index) { return touchList[index]; }
-        public static Vector3 mousePosition { get { return mouse; } }
-        public static bool GetMouseButton(int b) { return b == 0 && button; }
-        public static bool GetMouseButtonDown(int b) { return b == 0 && button && !lastButton; }
-        public static bool GetMouseButtonUp(int b) { return b == 0 && !button && lastButton; }
+        // a phone has no mouse: the pointer stays at the origin, no button is down
+        public static Vector3 mousePosition { get { return Vector3.zero; } }
+        public static bool GetMouseButton(int b) { return false; }
+        public static bool GetMouseButtonDown(int b) { return false; }
+        public static bool GetMouseButtonUp(int b) { return false; }
         public static bool GetKey(KeyCode key) { return keys.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return false; }
         public static float GetAxis(string name) { return 0f; }
 
         internal static void SetTouches(Touch[] t) { nextTouches = t ?? new Touch[0]; }
-        internal static void SetMouse(Vector3 position, bool b) { nextMouse = position; nextButton = b; }
         internal static void PressKey(KeyCode key) { nextKeys.Add(key); }
 
         // called at the start of each frame: what the host set becomes this frame's input
@@ -59,9 +52,6 @@ namespace UnityEngine
                 t.deltaTime = Time.deltaTime;
                 return t;
             }).ToArray();
-            lastButton = button;
-            button = nextButton;
-            mouse = nextMouse;
             keys.Clear();
             keys.UnionWith(nextKeys);
             nextKeys.Clear();

@@ -23,7 +23,6 @@ namespace UnityEngine
         internal object m_Wait;
         internal double m_Until;
         internal int m_Frame;
-        internal string m_MethodName;
 
         internal bool Ready(bool endOfFrame)
         {
@@ -77,47 +76,36 @@ namespace UnityEngine
     {
         internal readonly List<Coroutine> m_Coroutines = new List<Coroutine>();
 
-
-
-        public Coroutine StartCoroutine(IEnumerator routine) { return Run(routine, null); }
+        public Coroutine StartCoroutine(IEnumerator routine) { return Run(routine); }
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
         public Coroutine StartCoroutine(string methodName, object value)
         {
             var m = Engine.FindMethod(GetType(), methodName, value != null);
             var routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null);
-            return Run(routine, methodName);
+            return Run(routine);
         }
 
-        Coroutine Run(IEnumerator routine, string methodName)
+        Coroutine Run(IEnumerator routine)
         {
             if (!gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { m_Owner = this, m_Routine = routine, m_MethodName = methodName };
+            var co = new Coroutine { m_Owner = this, m_Routine = routine };
             m_Coroutines.Add(co);
             Engine.coroutines.Add(co);
             co.Advance();
             return co;
         }
 
-        public void StopCoroutine(IEnumerator routine) { StopWhere(c => c.m_Routine == routine); }
-        public void StopCoroutine(Coroutine routine) { StopWhere(c => c == routine); }
-        public void StopCoroutine(string methodName) { StopWhere(c => c.m_MethodName == methodName); }
-        public void StopAllCoroutines() { StopWhere(c => true); }
-
-        void StopWhere(Predicate<Coroutine> match)
+        public void StopAllCoroutines()
         {
-            foreach (var c in m_Coroutines.ToArray())
+            foreach (var c in m_Coroutines)
             {
-                if (match(c))
-                {
-                    c.m_Done = true;
-                    m_Coroutines.Remove(c);
-                }
+                c.m_Done = true;
             }
+            m_Coroutines.Clear();
         }
-
     }
 }

@@ -3,12 +3,10 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        [SerializeField] bool m_Enabled = true;
         [SerializeField] Material m_Material;
         [SerializeField] int m_SortingOrder;
         [SerializeField] string m_SortingLayerName = "Default";
 
-        public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
         public Material material
         {
             get { return m_Material ?? (m_Material = new Material { name = name }); }

@@ -6,7 +6,6 @@ namespace UnityEngine.SocialPlatforms
     public interface ILocalUser
     {
         void Authenticate(Action<bool> callback);
-        bool authenticated { get; }
     }
 }
 
@@ -18,10 +17,8 @@ namespace UnityEngine
     {
         sealed class LocalUser : ILocalUser
         {
-            public bool authenticated { get; private set; }
             public void Authenticate(Action<bool> callback)
             {
-                authenticated = true;
                 EngineHost.Record("leaderboard", "signed in");
                 callback(true);
             }

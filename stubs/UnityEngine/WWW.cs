@@ -75,7 +75,6 @@ namespace UnityEngine
             }
         }
         public string error { get { return isDone ? m_Error : null; } }
-        public byte[] bytes { get { return isDone ? m_Bytes : new byte[0]; } }
         public string text
         {
             get

@@ -2,7 +2,6 @@
 // with NAME.json from a folder, listening on loopback only. The game keeps its own URLs; WWW reaches this
 // server through its proxy setting, so requests arrive with absolute URIs (plain paths work as well).
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -12,9 +11,6 @@ using System.Web;
 
 public class MasterServerStandIn
 {
-    // Each request line served, e.g. "GET http://.../get_master.php?master=RootMaster -> 200".
-    public readonly List<string> Requests = new List<string>();
-
     readonly string folder;
     TcpListener listener;
 
@@ -71,10 +67,6 @@ public class MasterServerStandIn
             bool found = file != null && File.Exists(file);
             byte[] body = found ? File.ReadAllBytes(file) : Encoding.UTF8.GetBytes("not found");
             string status = found ? "200 OK" : "404 Not Found";
-            lock (Requests)
-            {
-                Requests.Add(line + " -> " + status);
-            }
             Console.WriteLine("master server: " + line + " -> " + status);
             byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Type: application/json; charset=utf-8\r\nContent-Length: "
                 + body.Length + "\r\nConnection: close\r\n\r\n");

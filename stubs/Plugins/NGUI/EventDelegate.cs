@@ -7,11 +7,6 @@ public class EventDelegate
 
     readonly Callback callback;
 
-    public EventDelegate(Callback callback)
-    {
-        this.callback = callback;
-    }
-
     public static void Execute(List<EventDelegate> list)
     {
         foreach (var e in list.ToArray())

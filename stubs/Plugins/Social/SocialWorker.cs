@@ -1,21 +1,15 @@
 // Stand-in for the SocialWorker share plugin: the share chooser is recorded for the screen dump
-// ("share", message | image path) and reports success.
+// ("share", message | image path); the game asks for no result.
 using System;
 using UnityEngine;
 
 namespace SWorker
 {
-    public enum SocialWorkerResult { Success }
-
     public static class SocialWorker
     {
-        public static void CreateChooser(string message, string imagePath, Action<SocialWorkerResult> onResult)
+        public static void CreateChooser(string message, string imagePath, Action onResult)
         {
             EngineHost.Record("share", message + " | " + imagePath);
-            if (onResult != null)
-            {
-                onResult(SocialWorkerResult.Success);
-            }
         }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Tiled map loader (Client.Framework.Tiled): reads a map saved by the Tiled editor as
-// JSON (layers with width, height and data; tilesets with name and firstgid) through the LitJson package.
+// JSON (layers with width, height and data; tilesets with name; other keys are skipped) through the LitJson package.
 using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
@@ -16,8 +16,6 @@ namespace Client.Framework.Tiled
 
     public class TiledMap : TiledBase
     {
-        public int width;
-        public int height;
         public List<Layer> layers;
         public List<Tileset> tilesets;
 
@@ -49,7 +47,6 @@ namespace Client.Framework.Tiled
     public class Tileset
     {
         public string name;
-        public int firstgid;
 
         public string GetSpriteName(int id)
         {

@@ -15,7 +15,6 @@ namespace UnityEngine.EventSystems
     public class PointerEventData : BaseEventData
     {
         public Vector2 position;
-        public int pointerId;
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem)
         {

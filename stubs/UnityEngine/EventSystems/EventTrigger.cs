@@ -32,11 +32,6 @@ namespace UnityEngine.EventSystems
             Execute(EventTriggerType.PointerDown, eventData);
         }
 
-        public void OnPointerClick(PointerEventData eventData)
-        {
-            Execute(EventTriggerType.PointerClick, eventData);
-        }
-
         private void Execute(EventTriggerType id, BaseEventData eventData)
         {
             foreach (var entry in triggers.ToArray())
