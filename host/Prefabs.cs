@@ -151,25 +151,26 @@ namespace CatGameHost
 
         static GameObject BuildHatButton()
         {
-            var root = Button("HatButton", null).gameObject;
-            var button = root.AddComponent<HatButton>();
-            button.textList = new List<Text> { Label("Name", root.transform), Label("Cost", root.transform) };
-            Set(button, "heartObject", Ui("Heart", root.transform, typeof(Image)));
-            Set(button, "hatImage", Ui("HatImage", root.transform, typeof(Image)).GetComponent<Image>());
-            Set(button, "normalSprite", Sprite("button_normal"));
-            Set(button, "buySprite", Sprite("button_buy"));
-            return root;
+            var button = CostButton<HatButton>("HatButton");
+            Set(button, "hatImage", Ui("HatImage", button.transform, typeof(Image)).GetComponent<Image>());
+            return button.gameObject;
         }
 
         static GameObject BuildActionButton()
         {
-            var root = Button("ActionButton", null).gameObject;
-            var button = root.AddComponent<ActionButton>();
+            return CostButton<ActionButton>("ActionButton").gameObject;
+        }
+
+        // name and cost labels, the heart icon and the normal and buy backgrounds
+        static T CostButton<T>(string name) where T : ActionButton
+        {
+            var root = Button(name, null).gameObject;
+            var button = root.AddComponent<T>();
             button.textList = new List<Text> { Label("Name", root.transform), Label("Cost", root.transform) };
             Set(button, "heartObject", Ui("Heart", root.transform, typeof(Image)));
             Set(button, "normalSprite", Sprite("button_normal"));
             Set(button, "buySprite", Sprite("button_buy"));
-            return root;
+            return button;
         }
 
         static GameObject BuildBGMButton()
