@@ -19,6 +19,14 @@ namespace CatGame.Tests
             return dir;
         }
 
+        /// <summary>A save past the first launch (its tutorial left unplayed): the next launch starts in the room.</summary>
+        public static string SecondLaunchSave()
+        {
+            string save = NewSave();
+            Run(save, "");
+            return save;
+        }
+
         /// <summary>Launches the game on the save folder with the given options, runs the commands, quits.</summary>
         public static string Run(string save, string options, params string[] commands)
         {

@@ -115,21 +115,19 @@ namespace CatGame.Tests
         public void J20_DebugMenuAddsHeartsTogglesTheLogWindowAndClearsTheSave()
         {
             string save = Game.NewSave();
-            string output = SecondLaunch(save, "--dev", "gui", "gui 心+1000", "gui DebugLog", "show", "gui DebugLog", "show", "gui SaveClear");
-            string[] shows = output.Split("\nlevel: ");
-            Assert.Contains("hearts: 1000", shows[1]);
-            Assert.Contains("gui: X | 共通菜单", shows[1]);
-            Assert.Contains("gui: 共通菜单", shows[2]);
+            string[] shows = Game.Shows(SecondLaunch(save, "--dev", "gui", "gui 心+1000", "gui DebugLog", "show", "gui DebugLog", "show", "gui SaveClear"));
+            Assert.Contains("hearts: 1000", shows[0]);
+            Assert.Contains("gui: X | 共通菜单", shows[0]);
+            Assert.Contains("gui: 共通菜单", shows[1]);
             Assert.Contains("scene state: Tutorial", Game.LastShow(Game.Run(save, "", "show")));
         }
 
         [Fact]
         public void J21_TheBGMToggleMutesTheSceneAudioAndSavesIt()
         {
-            string output = Game.Run(Game.NewSave(), "", "click BGMToggle", "show", "click BGMToggle", "show");
-            string[] shows = output.Split("\nlevel: ");
-            Assert.Contains("scene audio: muted  saved BGMMute 1", shows[1]);
-            Assert.Contains("scene audio: on  saved BGMMute 0", shows[2]);
+            string[] shows = Game.Shows(Game.Run(Game.NewSave(), "", "click BGMToggle", "show", "click BGMToggle", "show"));
+            Assert.Contains("scene audio: muted  saved BGMMute 1", shows[0]);
+            Assert.Contains("scene audio: on  saved BGMMute 0", shows[1]);
         }
     }
 }

@@ -11,12 +11,7 @@ namespace CatGame.Tests
     public class RoomTests
     {
         /// <summary>A save past the first launch (its tutorial left unplayed): one cat, sleeping and resting learned.</summary>
-        static readonly Lazy<string> OneCat = new Lazy<string>(() =>
-        {
-            string save = Game.NewSave();
-            Game.Run(save, "");
-            return save;
-        });
+        static readonly Lazy<string> OneCat = new Lazy<string>(Game.SecondLaunchSave);
 
         /// <summary>Then tricks 2-5 (up to 磨爪子) learned and a second cat bought, with hearts from the debug menu.</summary>
         static readonly Lazy<string> TwoCats = new Lazy<string>(() => Played(OneCat.Value,

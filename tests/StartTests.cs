@@ -95,8 +95,7 @@ namespace CatGame.Tests
         [Fact]
         public void J4_StrokingACatCalmsItAndEarnsHearts()
         {
-            string save = Game.NewSave();
-            Game.Run(save, "");
+            string save = Game.SecondLaunchSave();
             var shows = Game.Shows(Game.Run(save, "", "click OkButton", "show", "drag 320 646 320 1000 hold", "show"));
             Assert.Matches("anim (A_cry|E_idle)  happy", shows[1]);
             if (shows[1].Contains("anim A_cry"))
@@ -179,8 +178,7 @@ namespace CatGame.Tests
         [Fact]
         public void LaterLaunchesShowTheTwoFeatureNoticesThenTheWeightReport()
         {
-            string save = Game.NewSave();
-            Game.Run(save, "");
+            string save = Game.SecondLaunchSave();
             Assert.Contains("“猫的私语”", Game.LastShow(Game.Run(save, "", "show")));
             Assert.Contains("《更换帽子》", Game.LastShow(Game.Run(save, "", "show")));
             Thread.Sleep(1000);
