@@ -57,14 +57,9 @@ namespace Client.Game.Controller.UI
 		};
 
 		/// <summary>
-		/// Time each cat's current line was shown.
+		/// State and sub-state of each cat's current line, and the time it was shown.
 		/// </summary>
-		private Dictionary<CatActor, float> shownTimeDict = new Dictionary<CatActor, float>();
-
-		/// <summary>
-		/// State and sub-state of each cat's current line.
-		/// </summary>
-		private Dictionary<CatActor, string> shownKeyDict = new Dictionary<CatActor, string>();
+		private Dictionary<CatActor, KeyValuePair<string, float>> shownDict = new Dictionary<CatActor, KeyValuePair<string, float>>();
 
 		/// <summary>
 		/// Shows a line for the state unless the cat's last line, for the same state and
@@ -73,20 +68,18 @@ namespace Client.Game.Controller.UI
 		/// </summary>
 		public void SetState(CatActor cat, string stateName, SubState sub, bool force = false)
 		{
-			float shownTime;
-			string shownKey;
-			if (!force && this.shownTimeDict.TryGetValue(cat, out shownTime) && Time.time - shownTime < ShowTime
-				&& this.shownKeyDict.TryGetValue(cat, out shownKey) && shownKey == stateName + "." + sub)
+			var key = stateName + "." + sub;
+			KeyValuePair<string, float> shown;
+			if (!force && this.shownDict.TryGetValue(cat, out shown) && shown.Key == key && Time.time - shown.Value < ShowTime)
 			{
 				return;
 			}
 			string[] lines;
-			if (!this.lineDict.TryGetValue(stateName + "." + sub, out lines) && !this.lineDict.TryGetValue(stateName + "." + SubState.Normal, out lines))
+			if (!this.lineDict.TryGetValue(key, out lines) && !this.lineDict.TryGetValue(stateName + "." + SubState.Normal, out lines))
 			{
 				return;
 			}
-			this.shownTimeDict[cat] = Time.time;
-			this.shownKeyDict[cat] = stateName + "." + sub;
+			this.shownDict[cat] = new KeyValuePair<string, float>(key, Time.time);
 			cat.catView.SetComment(lines[AMath.Rand(0, lines.Length - 1)]);
 		}
 	}
