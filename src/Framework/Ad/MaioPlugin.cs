@@ -52,12 +52,15 @@ namespace Client.Framework.Ad
         /// </summary>
         void OnFinishedAdEventHandler(string zoneId, int playtime, bool skipped, string rewardParam)
         {
-			state = State.PlaySuccess;
+			state = skipped ? State.PlayFailed : State.PlaySuccess;
 		}
 		
         void OnFailedAdEventHandler(string zoneId, Maio.FailReason reason)
         {
-			state = State.PlayFailed;
+			// A failure outside a play (a load error) has no callback waiting for it.
+			if(state == State.Playing) {
+				state = State.PlayFailed;
+			}
 		}
 		
 		void Update () {

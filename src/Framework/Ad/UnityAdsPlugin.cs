@@ -14,9 +14,8 @@ namespace Client.Framework.Ad
 		
 		public override bool IsReady()
 		{
-			// No placement is passed, so this checks the default placement, while Show uses a
-			// named zone.
-			return Advertisement.IsReady();
+			// The same zone that Show plays.
+			return Advertisement.IsReady("rewardedVideoZone");
 		}
 		
 		public override void Show(System.Action onFinished, System.Action onFailed)
@@ -37,15 +36,16 @@ namespace Client.Framework.Ad
 		{
 			switch(result)
 			{
-			// Only a finished view notifies the controller; skipped calls nothing, so mute and
-			// playing stay set until another plugin finishes.
+			// Every result notifies the controller; only a finished view is rewarded.
 			case ShowResult.Finished:
                 onFinishedForController();
                 onSuccess();
 				break;
 			case ShowResult.Skipped:
+                onFinishedForController();
 				break;
 			case ShowResult.Failed:
+                onFinishedForController();
                 onFailed();
 				break;
 			}

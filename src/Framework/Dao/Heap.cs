@@ -25,7 +25,7 @@ namespace Client.Framework.Dao
 
         public void Set(string key,object value)
         {
-            data.Add(key, value);
+            data[key] = value;
         }
 
         public object Get(string key)

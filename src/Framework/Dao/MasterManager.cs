@@ -204,8 +204,8 @@ namespace Client.Framework.Dao
                         if (result) {
                             Debug.Log("Load Master from Server:" + master.master_name);
                             UserData.Instance.SetInt (master.master_name + "Version", master.version, true);
-                            ++syncFinished;
                         }
+                        ++syncFinished;
                     });
                 }
 

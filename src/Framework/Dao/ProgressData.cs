@@ -119,9 +119,10 @@ namespace Client.Framework.Dao
 
             if (_progressDict.ContainsKey (key))
             {
-                // An existing entry keeps its type and start time here; only the finish time
-                // moves, while the saved start time and type are overwritten with Once and now.
+                _progressDict [key].type       = ProgressType.Once;
+                _progressDict [key].startTime  = current;
                 _progressDict [key].finishTime = finish;
+                _progressDict [key].interval   = 0.0f;
             } else {
                 _progressDict [key] = new ProgressWork (ProgressType.Once, current, finish, 0.0f);
             }

@@ -113,14 +113,14 @@ namespace Client.Framework.Dao
 			var finishTime = nowTime + interval;
 			if (_progressDict.ContainsKey(keyType) == true)
 			{
+				_progressDict[keyType].type = ProgressType.Once;
+				_progressDict[keyType].startTime = nowTime;
 				_progressDict[keyType].finishTime = finishTime;
+				_progressDict[keyType].interval = 0;
 			}
 			else
 			{
-				// Arguments are (type, startTime, finishTime, interval), so this stores finishTime
-				// as the start and 0 as the finish, which differs from the values saved just
-				// below.
-				_progressDict[keyType] = new ProgressWork(ProgressType.Once, finishTime, 0, 0);
+				_progressDict[keyType] = new ProgressWork(ProgressType.Once, nowTime, finishTime, 0);
 				AddKeyList(keyType);
 			}
 			SaveUserData(keyType, ProgressType.Once, nowTime, finishTime, 0);
@@ -241,8 +241,11 @@ namespace Client.Framework.Dao
 				return 0;
 			}
 
-			// An interval of 0 makes this a float division by zero, and the int cast of the result
-			// is not meaningful.
+			// A one-time timer (interval 0) counts 1 once it reaches its finish time.
+			if (work.type == ProgressType.Once)
+			{
+				return currentTime >= work.finishTime ? 1 : 0;
+			}
 			float diffTime = currentTime - work.startTime;
 			return (int)Mathf.Floor(diffTime / work.interval);
 		}

@@ -91,9 +91,9 @@ namespace Client.Framework.Dao.Loader
 					Directory.CreateDirectory(savePath);
 				}
 				
-				StreamWriter sw = new StreamWriter (path, false);
-				sw.Write (str);
-				sw.Close ();
+				using (StreamWriter sw = new StreamWriter (path, false)) {
+					sw.Write (str);
+				}
 				
 				result = true;
 			}

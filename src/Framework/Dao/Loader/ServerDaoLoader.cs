@@ -69,9 +69,9 @@ namespace Client.Framework.Dao.Loader
 						Directory.CreateDirectory(path);
 					}
 
-					StreamWriter sw = new StreamWriter (GetFilePath(file), false);
-					sw.Write (jsonStr);
-					sw.Close ();
+					using (StreamWriter sw = new StreamWriter (GetFilePath(file), false)) {
+						sw.Write (jsonStr);
+					}
 					result = true;
 				}
 

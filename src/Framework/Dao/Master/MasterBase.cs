@@ -116,7 +116,7 @@ namespace Client.Framework.Dao.Master
                     prop.SetValue(this, Convert.ChangeType(entry.Value, prop.PropertyType), null);
                 }
 
-                Debug.Log("Init type:" + t.ToString() + " / entry:" + entry.Key.ToString() + " / pi:" + prop + " / value:" + entry.Value.ToString());
+                Debug.Log("Init type:" + t.ToString() + " / entry:" + entry.Key.ToString() + " / pi:" + prop + " / value:" + entry.Value);
             }
         }
 
@@ -149,8 +149,9 @@ namespace Client.Framework.Dao.Master
             var type = GetType();
             var dict = ToDict();
 
-            var ctor = type.GetConstructor(new Type[] { typeof(IDictionary) });
-            return (ModelBase)ctor.Invoke(new object[] { dict });
+            var clone = (ModelBase)Activator.CreateInstance(type, true);
+            clone.Initialize(dict);
+            return clone;
         }
     }
 }
