@@ -41,7 +41,9 @@ namespace Client.Framework.Core
 
             yield return new WaitForEndOfFrame();
 
-            string filePath = Path.Combine(Application.persistentDataPath, file);
+            // Mobile players write a relative name under persistentDataPath; the editor and
+            // desktop players write it relative to the working folder.
+            string filePath = (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer) ? Path.Combine(Application.persistentDataPath, file) : file;
             while (!File.Exists(filePath))
             {
                 yield return null;

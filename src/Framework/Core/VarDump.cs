@@ -20,7 +20,7 @@ static class VarDump
 		FieldInfo[] f = obj.GetType().GetFields();
 		foreach (FieldInfo fi in f)
 		{
-			string output = string.Format("{0}={1}", fi.Name, fi.GetValue(obj).ToString());
+			string output = string.Format("{0}={1}", fi.Name, fi.GetValue(obj));
 			Debug.Log (output);
 			list.Add( output );
 		}

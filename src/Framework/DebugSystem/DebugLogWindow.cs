@@ -57,9 +57,8 @@ namespace Client.Framework.DebugSystem
 
         public void Log(object msg)
         {
-            // The cast throws for any message that is not a string; Logger passes objects straight
-            // through in its single-argument Log.
-            logMsg.Add (((string)msg));
+            // Logger passes objects straight through in its single-argument Log.
+            logMsg.Add (System.Convert.ToString(msg));
             // Drops the oldest line, keeping at most lineCount entries.
             if (lineCount < logMsg.Count)
             {

@@ -114,7 +114,10 @@ namespace Client.Framework.DebugSystem
                 this._DrawDebugButtonOnGUI();
 
                 // Statistics
-				this._DrawStatisticsOnGUI();
+                if (SHOW_FPS)
+                {
+                    this._DrawStatisticsOnGUI();
+                }
             }
             else
             {
@@ -334,7 +337,6 @@ namespace Client.Framework.DebugSystem
             });
 
             this.AddButton("FPS表示", () => {
-                // SHOW_FPS is toggled, but statistics are drawn regardless of its value.
                 SHOW_FPS = !SHOW_FPS;
                 this.SwitchDebugWindow(false);
             });
@@ -406,7 +408,7 @@ namespace Client.Framework.DebugSystem
         /// </summary>
         protected void AddInputField(string id, string inputFieldName, System.Action<string> onInput)
         {
-            this.debugItems.Add(new DebugItem(DebugItem.ItemType.InputField, inputFieldName, () => {}));
+            this.debugItems.Add(new DebugItem(DebugItem.ItemType.InputField, id, () => {}));
 
             this.debugItems.Add(new DebugItem(DebugItem.ItemType.Button, inputFieldName, () => {
                 string text = null;

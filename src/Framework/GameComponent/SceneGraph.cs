@@ -42,7 +42,7 @@ namespace Client.Framework.GameComponent
 			if( graphs.ContainsKey( layerName ) ) {
 				return graphs[ layerName ];
 			}
-			Debug.Assert( false, "Layer[{0}]はSceneGraphにありません" );
+			Debug.Assert( false, string.Format( "Layer[{0}]はSceneGraphにありません", layerName ) );
 
 			return null;
 		}

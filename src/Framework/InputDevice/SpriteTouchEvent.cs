@@ -63,9 +63,8 @@ namespace Client.Framework.InputDevice
             var point = this.camera.ScreenToWorldPoint(
                 InputManager.Instance.position
             );
-            // OverlapPoint tests every 2D collider, not just this object's BoxCollider2D, so any
-            // collider under the point triggers onTouched.
-            if(Physics2D.OverlapPoint(point) == null){
+            // Only a touch on this object's own BoxCollider2D triggers onTouched.
+            if(GetComponent<BoxCollider2D>().OverlapPoint(point) == false){
                 return;
             }
             var hit = Physics2D.Raycast(point, -Vector2.up);

@@ -161,7 +161,7 @@ namespace Client.Framework.Scene
 				}
 			}
 			
-			if (targetSceneName != string.Empty) {
+			if (string.IsNullOrEmpty(targetSceneName) == false) {
 				this._loadScene ();
 			}
 			// Returns to Idle, so later Load calls fade out again.

@@ -33,6 +33,8 @@ namespace Client.Framework.View
                 this.onClosed = onClosed;
             }
 			
+			// A Hide still scaling down is dropped, so it cannot close the dialog shown now.
+			cachedTransform.DOKill();
 			// Scale is zeroed before activation so the dialog never flashes at full size.
 			cachedRectTransform.localScale = Vector3.zero;
 			cachedGameObject.SetActive( true );

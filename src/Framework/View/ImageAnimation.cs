@@ -144,7 +144,7 @@ namespace Client.Framework.View
 						// A single-frame Return list steps from 1 back to 0 and keeps showing
 						// frame 0.
 						currentIncrement = -currentIncrement;
-						currentFrame += currentIncrement;
+						currentFrame = UnityEngine.Mathf.Clamp(currentFrame + currentIncrement * 2, 0, currentAnimationModel.spriteNameList.Count - 1);
 						UpdateSprite();
 						break;
 				}

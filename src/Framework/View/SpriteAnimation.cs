@@ -118,7 +118,7 @@ namespace Client.Framework.View
 						// アニメーション逆再生.
 					case SpriteAnimationModel.PlayType.Return:
 						currentIncrement = -currentIncrement;
-						currentFrame += currentIncrement;
+						currentFrame = Mathf.Clamp(currentFrame + currentIncrement * 2, 0, currentAnimationModel.spriteNameList.Count - 1);
 						UpdateSprite();
 						break;
 				}
