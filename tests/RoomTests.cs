@@ -165,6 +165,17 @@ namespace CatGame.Tests
         }
 
         [Fact]
+        public void ACatRefusedTheRobotLeavesTheOtherCatFollowingItAlone()
+        {
+            // the first cat follows the robot; the second, sent after it too, is refused and must not free the claim,
+            // or its next request sends it after the robot as well (asked three times: a busy cat can drop a request)
+            var ask = Enumerable.Repeat(new[] { "click PlayButton", "click ActionButton12", "wait 2", "show" }, 3).SelectMany(c => c);
+            string[] shows = Watch(Copy(AllTricks.Value), 6, 1, ask.Concat(new[] { "click TargetChangeButton" }).Concat(ask).ToArray());
+            Assert.True(shows.Any(s => CatStates(s).Contains("CatTailRobot")), string.Join("\n=====\n", shows));
+            Assert.DoesNotContain(shows, s => CatStates(s).Count(c => c == "CatTailRobot") > 1);
+        }
+
+        [Fact]
         public void CameraButtonCyclesItsFourViews()
         {
             string[] shows = Watch(Copy(OneCat.Value), 0, 1, Enumerable.Repeat(new[] { "click CameraButton", "show" }, 4).SelectMany(c => c).ToArray());

@@ -225,9 +225,9 @@ namespace Client.Game.Controller.CameraPlugin
             lookatPosition += (targetTransform.position - lookatPosition) * lerp;
             Quaternion q = Quaternion.Euler(this.offsetRotate);
             var point = ((q * Vector3.forward) * currentLength);
-            // X is clamped on the final world value, but Z is clamped only on the orbit offset.
+            // X and Z are clamped on the final world value, keeping the camera in the room.
             // Height is not limited.
-            Vector3 position = new Vector3(Mathf.Clamp(lookatPosition.x + point.x, MinX, MaxX), lookatPosition.y + point.y, lookatPosition.z + Mathf.Clamp(point.z, MinZ, MaxZ));
+            Vector3 position = new Vector3(Mathf.Clamp(lookatPosition.x + point.x, MinX, MaxX), lookatPosition.y + point.y, Mathf.Clamp(lookatPosition.z + point.z, MinZ, MaxZ));
             cameraTransform.localPosition = position;
             cameraTransform.LookAt(lookatPosition);
 

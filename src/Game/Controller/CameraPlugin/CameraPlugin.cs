@@ -25,7 +25,10 @@ namespace Client.Game.Controller.CameraPlugin
 
         protected Transform cameraTransform;
 
-        protected float scrollScale;
+        /// <summary>
+        /// Set by the controller for every plugin and kept when a plugin becomes active again.
+        /// </summary>
+        protected float scrollScale = 1;
 
         /// <summary>
         /// Zoom fraction, kept within 0..1 by the subclasses. 1 means the widest field of view.
@@ -36,7 +39,6 @@ namespace Client.Game.Controller.CameraPlugin
         {
             this.camera = camera;
             cameraTransform = this.camera.transform;
-            this.scrollScale = 1;
         }
 
         public virtual void OnUpdate()

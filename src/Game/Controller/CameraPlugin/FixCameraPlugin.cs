@@ -59,9 +59,8 @@ namespace Client.Game.Controller.CameraPlugin
         public override void OnUpdate()
         {
             targetActor = ObjectManager.Instance.GetTargetActor();
-            // Needs a target cat here, because the null check happens only later, inside
-            // FixUpdate.
-            if (targetActor.state.stateName == CatActor.State.CatBucket.ToString())
+            // Without a target cat, FixUpdate keeps aiming at the last known position.
+            if (targetActor != null && targetActor.state.stateName == CatActor.State.CatBucket.ToString())
             {
                 BucketUpdate(targetActor);
             }

@@ -53,11 +53,11 @@ namespace Client.Game.Controller.CameraPlugin
                 return;
             }
             cameraTransform.LookAt(targetTransform);
-            // Quaternion.x is a component in -1..1, not degrees, so this comparison against 20
-            // never passes.
-            if (cameraTransform.localRotation.x > 20f)
+            // The pitch limit reads the rotation in degrees; 0..180 is looking down.
+            var euler = cameraTransform.localRotation.eulerAngles;
+            if (euler.x > 20f && euler.x < 180f)
             {
-                cameraTransform.localRotation = Quaternion.Euler(20f, cameraTransform.localRotation.y, cameraTransform.localRotation.z);
+                cameraTransform.localRotation = Quaternion.Euler(20f, euler.y, euler.z);
             }
         }
 

@@ -70,8 +70,8 @@ namespace Client.Game.Controller.CameraPlugin
         public override void OnUpdate()
         {
             var targetActor = ObjectManager.Instance.GetTargetActor();
-            // Needs a target cat. This reads the state with no null check.
-            if (targetActor.state.stateName == CatActor.State.CatBucket.ToString())
+            // Without a target cat, TrackingUpdate returns with no change.
+            if (targetActor != null && targetActor.state.stateName == CatActor.State.CatBucket.ToString())
             {
                 // Records the bucket cat, so that TrackingUpdate still finds it current and does
                 // not rebase after the bucket ends.
@@ -139,9 +139,9 @@ namespace Client.Game.Controller.CameraPlugin
             lookatPosition += (targetTransform.position - lookatPosition) * lerp;
             Quaternion q = Quaternion.Euler(this.offsetRotate);
             var point = ((q * Vector3.forward) * currentLength);
-            // X is clamped on the final world value, but Z is clamped only on the orbit offset.
+            // X and Z are clamped on the final world value, keeping the camera in the room.
             // Height is not limited.
-            Vector3 position = new Vector3(Mathf.Clamp(lookatPosition.x + point.x, MinX, MaxX), lookatPosition.y + point.y, lookatPosition.z + Mathf.Clamp(point.z, MinZ, MaxZ));
+            Vector3 position = new Vector3(Mathf.Clamp(lookatPosition.x + point.x, MinX, MaxX), lookatPosition.y + point.y, Mathf.Clamp(lookatPosition.z + point.z, MinZ, MaxZ));
             cameraTransform.localPosition = position;
             cameraTransform.LookAt(lookatPosition);
 

@@ -22,11 +22,11 @@ namespace Client.Game.Controller.State
         {
 
             var actor = (ButterflyActor)self;
-            // A pending request switches state, but this frame's timer still runs afterward and
-            // can change state again.
+            // A pending request switches state and ends this frame's update.
             if (actor.stateRequest != ButterflyActor.State.None)
             {
                 actor.ChangeState(actor.stateRequest);
+                return;
             }
 
             // The wait counts down only while no playActor is set, so play holds the butterfly in

@@ -159,7 +159,10 @@ namespace Client.Game.Controller.State
 			}
 
 			ButterflyActor butterflyActor =(ButterflyActor)butterflyActorList [0];
-			butterflyActor.playActor = null;
+			// A cat refused in OnStart leaves the other cat's claim alone.
+			if (butterflyActor.playActor == actor) {
+				butterflyActor.playActor = null;
+			}
 		}
 	}
 }

@@ -106,7 +106,9 @@ namespace Client.Game.Controller.State
 
 			if (foodActorList != null && foodActorList.Count > 0) {
 				FoodActor foodActor = (FoodActor)foodActorList [0];
-				foodActor.eatActor = null;
+				if (foodActor.eatActor == actor) {
+					foodActor.eatActor = null;
+				}
 			}
 		}
 	}

@@ -169,7 +169,11 @@ namespace Client.Game.Controller.State
             }
 
             RobotActor target = (RobotActor)robotList[0];
-            target.rideActor = null;
+            // A cat refused in OnStart leaves the riding cat's claim alone.
+            if (target.rideActor == actor)
+            {
+                target.rideActor = null;
+            }
         }
     }
 }

@@ -254,7 +254,11 @@ namespace Client.Game.Controller.State
 			}
 
 			var robot = (RobotActor)robotList[0];
-			robot.tailActor = null;
+			// A cat refused in OnStart leaves the following cat's claim alone.
+			if (robot.tailActor == actor)
+			{
+				robot.tailActor = null;
+			}
 		}
 	}
 }
