@@ -71,6 +71,21 @@ namespace CatGame.Tests
             Assert.Contains("DayText: 第3天", screen);
             Assert.Contains("scene state: Idle", screen);
             Assert.Contains("现在在画面左下角的按钮中可选“猫的私语”了！", screen);
+
+            // the start day reads back the same after the phone's language changed
+            string moved = Game.NewSave();
+            string language = Environment.GetEnvironmentVariable("LC_ALL");
+            try
+            {
+                Environment.SetEnvironmentVariable("LC_ALL", "de_DE.UTF-8");
+                Game.Run(moved, "");
+                Environment.SetEnvironmentVariable("LC_ALL", "en_US.UTF-8");
+                Assert.Contains("DayText: 第1天", Game.LastShow(Game.Run(moved, "", "show")));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("LC_ALL", language);
+            }
         }
 
         [Fact]

@@ -59,7 +59,7 @@ namespace Client.Game.Actor
 		public void ChangeTargetActor()
 		{
 			var targets = GetActorList(ActorType.Chara);
-			if (targets.Count <= 1)
+			if (targets == null || targets.Count <= 1)
 			{
 				return;
 			}
@@ -142,13 +142,13 @@ namespace Client.Game.Actor
 		}
 
 		/// <summary>
-		/// With two cats, the one that did not eat last is chosen; with more, the lowest positive
+		/// With two cats, the one that did not eat last is chosen; with more, the highest positive
 		/// stress is used only when it reaches 99 stress units and did not eat last.
 		/// </summary>
 		public Base3DActor GetMostHungryActor()
 		{
 			var result = GetActorList(ActorType.Chara);
-			if (result.Count == 0)
+			if (result == null || result.Count == 0)
 			{
 				return null;
 			}
@@ -160,7 +160,7 @@ namespace Client.Game.Actor
 			{
 				return result[resentEatActor == result[0] ? 1 : 0];
 			}
-			var firstResult = result.OrderBy(actor => actor.model.stress).FirstOrDefault(actor => actor.model.stress > 0);
+			var firstResult = result.OrderByDescending(actor => actor.model.stress).FirstOrDefault(actor => actor.model.stress > 0);
 			if (firstResult != null && firstResult != resentEatActor && firstResult.model.stress >= 99 * GameConfig.STRESS_UNIT)
 			{
 				return firstResult;

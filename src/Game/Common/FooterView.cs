@@ -153,6 +153,8 @@ namespace Client.Game.Common
 		public void ClearOverrideActionInfomation()
 		{
 			overrideInfomation = false;
+			// Update then shows the target cat's state comment again, even for the same state.
+			currentState = null;
 		}
 		
 		void Update()

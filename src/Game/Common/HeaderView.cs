@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using Client.Framework.Core;
 using Client.Framework.Dao;
 using Client.Game.Model;
@@ -40,12 +41,12 @@ namespace Client.Game.Common
 			{
 				// 開始は今日とする.
 				var now = DateTime.Now;
-				// The date is saved in the current culture's short format and parsed back with
-				// DateTime.Parse, so a change of culture can break parsing.
-				UserData.Instance.SetString("start_day",now.ToShortDateString(),true);
+				// Saved and parsed in the invariant culture, so a change of the device's locale
+				// reads the same day back.
+				UserData.Instance.SetString("start_day",now.ToString("d", CultureInfo.InvariantCulture),true);
 			}
 			
-			var date = DateTime.Parse(UserData.Instance.GetString("start_day"));
+			var date = DateTime.Parse(UserData.Instance.GetString("start_day"), CultureInfo.InvariantCulture);
 			var span = (DateTime.Now - date);
 			
 			// The start day counts as day 1, so 36 hours after the start date shows 第2天.

@@ -397,6 +397,8 @@ namespace Client.Game.Dialog
                             this.actionBuyDialog.Hide();
                             this.isActive=true;
                         });
+                    } else {
+                        this.isActive=true;
                     }
                 } else {
                     this.okDialog.Show(string.Empty,"心的数量不足...",()=>{

@@ -67,8 +67,7 @@ namespace Client.Game.Dialog
             this.yesNoDialog.Show();
         }
         /// <summary>
-        /// Wires the buttons without showing the dialog, so active stays true until one of them
-        /// runs.
+        /// Wires the buttons and shows the dialog; active stays true until one of them runs.
         /// </summary>
         public void ShowInputDialog(string title, string message,string defaultText, System.Action onClickedYes,System.Action onClickedNo)
         {
@@ -89,6 +88,7 @@ namespace Client.Game.Dialog
                 onClickedNo();
                 
             };
+            this.inputDialog.Show();
         }
     }
 }

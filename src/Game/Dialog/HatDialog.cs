@@ -211,6 +211,7 @@ namespace Client.Game.Dialog
         {
             this.Initialize();
             this.updateTime = 0;
+            this.changed = false;
             base.Show(delegate
             {
                 if (onClosed != null)

@@ -20,7 +20,6 @@ namespace DG.Tweening
 
         // Advances by dt: returns the time left over once finished, or -1 while still running.
         internal abstract float Advance(float dt);
-        internal abstract void Rewind();
         internal abstract bool TargetGone();
     }
 
@@ -66,15 +65,6 @@ namespace DG.Tweening
                 onComplete();
             }
             return elapsed - duration;
-        }
-
-        internal override void Rewind()
-        {
-            elapsed = 0f;
-            if (set != null)
-            {
-                set(0f);
-            }
         }
 
         internal override bool TargetGone()
@@ -132,15 +122,6 @@ namespace DG.Tweening
             return dt;
         }
 
-        internal override void Rewind()
-        {
-            for (int i = parts.Count - 1; i >= 0; i--)
-            {
-                parts[i].Rewind();
-            }
-            index = 0;
-        }
-
         internal override bool TargetGone()
         {
             return parts.Exists(p => p.TargetGone());
@@ -193,12 +174,11 @@ namespace DG.Tweening
             }
         }
 
-        // Rewinds every tween to its start values and plays it again.
-        public static void RestartAll(bool includeDelay = true)
+        // Plays every paused tween on from where it was.
+        public static void PlayAll()
         {
             foreach (var t in active)
             {
-                t.Rewind();
                 t.paused = false;
             }
         }

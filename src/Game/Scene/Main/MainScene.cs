@@ -388,9 +388,8 @@ namespace Client.Game.Scene.Main
                     "请帮忙评价", "谢谢您下载游玩此游戏！您的评价将会成为游戏开发者向前的动力。请您前往商城评价！"))
                 {
                 }
-                // Tweens were paused on the way out, and here they are restarted from the
-                // beginning.
-                DG.Tweening.DOTween.RestartAll(true);
+                // Tweens were paused on the way out, and here they play on from where they were.
+                DG.Tweening.DOTween.PlayAll();
             }
         }
 
