@@ -4,6 +4,7 @@ using UnityEngine.Advertisements;
 namespace Client.Framework.Ad
 {
 	public class UnityAdsPlugin : AdPlugin {
+		const string ZoneId = "rewardedVideoZone";
 		
 		public UnityAdsPlugin() {
 		}
@@ -14,8 +15,7 @@ namespace Client.Framework.Ad
 		
 		public override bool IsReady()
 		{
-			// The same zone that Show plays.
-			return Advertisement.IsReady("rewardedVideoZone");
+			return Advertisement.IsReady(ZoneId);
 		}
 		
 		public override void Show(System.Action onFinished, System.Action onFailed)
@@ -28,7 +28,7 @@ namespace Client.Framework.Ad
 				ShowOptions options = new ShowOptions();
 				options.resultCallback = UnityAdMovieResult;
 				
-				Advertisement.Show("rewardedVideoZone", options);
+				Advertisement.Show(ZoneId, options);
 			}
 		}
 
