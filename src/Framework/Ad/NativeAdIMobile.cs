@@ -71,7 +71,7 @@ namespace Client.Framework.Ad
                 }
 
                 if (AdImage) {
-                    AdImage.texture = (Texture)adObj.AdImage;
+                    AdImage.texture = adObj.AdImage;
                 }
 
                 adObj.setClickListener(AdImage.gameObject);

@@ -38,7 +38,7 @@ namespace Client.Framework.Core
             if(timers.ContainsKey(key) == false)
             {
                 // A key never set reads as 0, so it counts as already finished.
-                timers[key] = (long)UserData.Instance.GetInt(key, 0);
+                timers[key] = UserData.Instance.GetInt(key, 0);
             }
 
             return timers[key];

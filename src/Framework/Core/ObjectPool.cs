@@ -51,7 +51,7 @@ namespace Client.Framework.Core
                 }
             }
 
-            ret = (GameObject)GameObject.Instantiate(prefab, Vector3.zero, Quaternion.identity);
+            ret = GameObject.Instantiate(prefab, Vector3.zero, Quaternion.identity);
             ret.transform.parent = this.transform;
             list.Add(ret);
 

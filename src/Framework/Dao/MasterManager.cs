@@ -167,7 +167,7 @@ namespace Client.Framework.Dao
                 string ns = typeof(MasterManager).Namespace + ".Master";
                 CreateHeap(rootMasterName, rootJson, ns);
 
-                var master = Get<RootMaster>() as RootMaster;
+                var master = Get<RootMaster>();
                 masterList =  master.GetAllRecord<RootMasterModel>();
                 onLoaded(true);
             });

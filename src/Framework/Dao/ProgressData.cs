@@ -232,7 +232,7 @@ namespace Client.Framework.Dao
 
             // Example: a start of 1000, now 1250 and an interval of 60 give floor(250/60) = 4. An
             // interval of 0 divides by zero, and the result of that cast depends on the platform.
-            float past = (float)(current - process.startTime);
+            float past = current - process.startTime;
             return (int)Mathf.Floor (past/process.interval);
         }
         #region 内部処理

@@ -36,7 +36,7 @@ namespace Client.Framework.Dao
 			// string instead of being appended after a comma.
 			if (list.Length == 0 || string.IsNullOrEmpty(list[0]))
 			{
-				UserData.Instance.SetString(SaveKey.KeyList.ToString(), key.ToString(), true);
+				UserData.Instance.SetString(SaveKey.KeyList.ToString(), key, true);
 			}
 			else
 			{
@@ -70,10 +70,10 @@ namespace Client.Framework.Dao
 			if (_progressDict.ContainsKey(keyType) == true)
 			{
 				string key = keyType.ToString();
-				UserData.Instance.DeleteKey(SaveKey.ProgressType.ToString() + key.ToString());
-				UserData.Instance.DeleteKey(SaveKey.ProgressFinishTime.ToString() + key.ToString());
-				UserData.Instance.DeleteKey(SaveKey.ProgressStartTime.ToString() + key.ToString());
-				UserData.Instance.DeleteKey(SaveKey.ProgressInterval.ToString() + key.ToString());
+				UserData.Instance.DeleteKey(SaveKey.ProgressType.ToString() + key);
+				UserData.Instance.DeleteKey(SaveKey.ProgressFinishTime.ToString() + key);
+				UserData.Instance.DeleteKey(SaveKey.ProgressStartTime.ToString() + key);
+				UserData.Instance.DeleteKey(SaveKey.ProgressInterval.ToString() + key);
 				_progressDict.Remove(keyType);
 				DeleteKeyList(keyType);
 			}
@@ -91,12 +91,12 @@ namespace Client.Framework.Dao
 			{
 				if (!string.IsNullOrEmpty(key))
 				{
-					var typeRaw = UserData.Instance.GetString(SaveKey.ProgressType.ToString() + key.ToString());
+					var typeRaw = UserData.Instance.GetString(SaveKey.ProgressType.ToString() + key);
 					// Parse throws if a listed key has no stored type.
 					var type = (ProgressType)System.Enum.Parse(typeof(ProgressType), typeRaw);
-					var finishTime = UserData.Instance.GetInt(SaveKey.ProgressFinishTime.ToString() + key.ToString(), 0);
-					var startTime = UserData.Instance.GetInt(SaveKey.ProgressStartTime.ToString() + key.ToString(), 0);
-					var interval = UserData.Instance.GetFloat(SaveKey.ProgressInterval.ToString() + key.ToString());
+					var finishTime = UserData.Instance.GetInt(SaveKey.ProgressFinishTime.ToString() + key, 0);
+					var startTime = UserData.Instance.GetInt(SaveKey.ProgressStartTime.ToString() + key, 0);
+					var interval = UserData.Instance.GetFloat(SaveKey.ProgressInterval.ToString() + key);
 					_progressDict[key] = new ProgressWork(type, startTime, finishTime, interval);
 				}
 			});
@@ -264,16 +264,16 @@ namespace Client.Framework.Dao
 
 		void SaveUserData(string key, ProgressType type, long startTime, long finishTime, float interval)
 		{
-			UserData.Instance.SetString(SaveKey.ProgressType.ToString() + key.ToString(), type.ToString(), true);
+			UserData.Instance.SetString(SaveKey.ProgressType.ToString() + key, type.ToString(), true);
 			// Unix seconds are stored as int, so a long value outside the int range is truncated.
-			UserData.Instance.SetInt(SaveKey.ProgressFinishTime.ToString() + key.ToString(), (int)finishTime, true);
-			UserData.Instance.SetInt(SaveKey.ProgressStartTime.ToString() + key.ToString(), (int)startTime, true);
-			UserData.Instance.SetFloat(SaveKey.ProgressInterval.ToString() + key.ToString(), interval, true);
+			UserData.Instance.SetInt(SaveKey.ProgressFinishTime.ToString() + key, (int)finishTime, true);
+			UserData.Instance.SetInt(SaveKey.ProgressStartTime.ToString() + key, (int)startTime, true);
+			UserData.Instance.SetFloat(SaveKey.ProgressInterval.ToString() + key, interval, true);
 		}
 
 		void UpdateSaveUserData(string key, long startTime)
 		{
-			UserData.Instance.SetInt(SaveKey.ProgressStartTime.ToString() + key.ToString(), (int)startTime, true);
+			UserData.Instance.SetInt(SaveKey.ProgressStartTime.ToString() + key, (int)startTime, true);
 		}
 
 		class ProgressWork

@@ -167,8 +167,7 @@ namespace Client.Framework.DebugSystem
                 lastCollect = Time.realtimeSinceStartup;
             }
 
-            StringBuilder sb;
-            sb = new StringBuilder();
+            var sb = new StringBuilder();
 
             sb.Append("Mem: ");
 			sb.Append((allocMem / SizeMB).ToString("0.00"));

@@ -165,7 +165,7 @@ namespace Client.Framework.InputDevice
 			if(camera == null){
 				camera = Camera.main;
 			}
-			return camera.ScreenToWorldPoint((Vector3)GetTouchPosition(index));
+			return camera.ScreenToWorldPoint(GetTouchPosition(index));
 		}
 		
 		///<summary>
@@ -179,7 +179,7 @@ namespace Client.Framework.InputDevice
 				camera = Camera.main;
 			}
 			// Only the first touch is tested, against 3D colliders at any distance.
-			var ray = camera.ScreenPointToRay((Vector3)GetTouchPosition(0));
+			var ray = camera.ScreenPointToRay(GetTouchPosition(0));
 			var hit = new RaycastHit();
 			if(Physics.Raycast(ray, out hit) == false){
 				return null;
@@ -200,9 +200,8 @@ namespace Client.Framework.InputDevice
 			if(collider2d == null){
 				return null; // ヒットせず
 			}
-			var ray = Physics2D.Raycast(screenPoint, -Vector2.up);
-			var gameObject = ray.collider.gameObject;
-			return gameObject;
+			var hit = Physics2D.Raycast(screenPoint, -Vector2.up);
+			return hit.collider.gameObject;
 		}
 
 		//================================================

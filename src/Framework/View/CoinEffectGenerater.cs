@@ -47,8 +47,6 @@ namespace Client.Framework.View
 
 			GameObject obj;
 
-			vect = new Vector3();
-
 			vect = end_position - start_position;
 
 			// Coins appear in groups of count / 5 (at least 1); e.g. count 12 gives groups of 2,
