@@ -87,9 +87,9 @@ namespace Client.Framework.Core
         public static int Lots(int[] lots)
         {
             int lot = 0;
-            foreach (int obj in lots)
+            foreach (int weight in lots)
             {
-                lot += obj;
+                lot += weight;
             }
             // With a zero total, Rand(0, -1) returns 0, so no index is chosen and -1 is returned.
             int r = Rand(0, lot - 1);

@@ -51,7 +51,7 @@ namespace Client.Framework.View
 
 			// Coins appear in groups of count / 5 (at least 1); e.g. count 12 gives groups of 2,
 			// so coins 0-1 start at 0, 2-3 after one create_interval.
-			int color = Mathf.Max( count / 5, 1 );
+			int groupSize = Mathf.Max( count / 5, 1 );
 
 			for( int i = 0; i < count; i++ ) {
 				// Sideways spread is up to width units, rotated 90 degrees left or right of the
@@ -83,7 +83,7 @@ namespace Client.Framework.View
 				image.color = new Color( 1, 1, 1, 0 );
 
 				var wayPoints = new Vector3[] { wayPoint, end_position };
-				var colorTime = i / color * create_interval;
+				var colorTime = i / groupSize * create_interval;
 
 
 				var colorSeq = DOTween.Sequence();

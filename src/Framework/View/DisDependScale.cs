@@ -18,10 +18,10 @@ namespace Client.Framework.View
 
 		void Update()
 		{
-			var sc = this.cachedTransform.lossyScale;
-			var s = this.cachedTransform.localScale;
+			var lossyScale = this.cachedTransform.lossyScale;
+			var localScale = this.cachedTransform.localScale;
 
-			this.transform.localScale = new Vector3( s.x / sc.x * this.defaultScale.x, s.y / sc.y * this.defaultScale.y, s.z / sc.z * this.defaultScale.z );
+			this.transform.localScale = new Vector3( localScale.x / lossyScale.x * this.defaultScale.x, localScale.y / lossyScale.y * this.defaultScale.y, localScale.z / lossyScale.z * this.defaultScale.z );
 		}
 	}
 }
