@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Concurrent;
 
 using Client.Framework.Core;
 
@@ -11,16 +10,16 @@ namespace Client.Framework.View
 	/// </summary>
 	public class TransformBehaviour : SystemBehaviour
 	{
-		Transform rectTransform;
+		Transform _transform;
 		public Transform cachedTransform
 		{
 			get
 			{
-				if (rectTransform == null)
+				if (_transform == null)
 				{
-					rectTransform = GetComponent<Transform>();
+					_transform = GetComponent<Transform>();
 				}
-				return rectTransform;
+				return _transform;
 			}
 		}
 
