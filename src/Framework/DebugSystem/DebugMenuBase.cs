@@ -50,9 +50,9 @@ namespace Client.Framework.DebugSystem
         /// Statistics are refreshed only every 0.5 s of deltaTime. SizeMB is 1024*1024, converting
         /// bytes to MB.
         /// </summary>
-        private // FPS関連
-			const float UpdateTime = 0.5f;
-			const float SizeMB     = 1048576.0f;
+        // FPS関連
+        private const float UpdateTime = 0.5f;
+        private const float SizeMB     = 1048576.0f;
 
         private const int LayoutMergin = 10;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Concurrent;
 
 using UnityEngine.UI;
 
