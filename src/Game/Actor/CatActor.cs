@@ -436,7 +436,7 @@ namespace Client.Game.Actor
 
 		public void SetMoveTarget(Vector2 target)
 		{
-			this.targetPosition = (Vector3)target;
+			this.targetPosition = target;
 		}
 
 		// ステート遷移

@@ -43,7 +43,7 @@ namespace Client.Game.Controller.Effect
             if (effect == null)
             {
                 var efPrefab = ResourceManager.Instance.Get<GameObject>(effectPrefabName);
-                var objEffect = (GameObject) Instantiate(efPrefab, Vector3.zero, Quaternion.identity);
+                var objEffect = Instantiate(efPrefab, Vector3.zero, Quaternion.identity);
                 objEffect.transform.SetParent(transform);
                 effect = objEffect.GetComponent<AnimationObserver>();
 

@@ -40,7 +40,7 @@ namespace Client.Game.Controller.State
             actor.UpdateWeight(actor.GetCurrentWeight());
             // Negative x and y mark a target that CatMove clamps to the floor; the other idle
             // states use the same marker.
-            actor.targetPosition = (Vector3)new Vector2(-1, -1);
+            actor.targetPosition = new Vector2(-1, -1);
             // The idle countdown is only decremented in step 2, so time spent in transitions and
             // touches does not count.
             actor.idleTime = AMath.FRand(5.0f, 10f, 1000);

@@ -26,7 +26,7 @@ namespace Client.Game.Controller.State
 			actor.idleTime = 0.5f;
 			actor.UpdateWeight(actor.GetCurrentWeight());
 			// targetPosition is not used while sleeping; it is set to a fixed value.
-			actor.targetPosition = (Vector2)new Vector2(-1, -1);
+			actor.targetPosition = new Vector2(-1, -1);
 		}
 
 		public override void OnUpdate(Base3DActor self)
