@@ -17,7 +17,7 @@ namespace Client.Game.Controller.CameraPlugin
         /// The look point starts 0.2 above the cat, but each frame it eases toward the cat's pivot,
         /// so the offset fades away.
         /// </summary>
-        static readonly Vector3 OffsetLookAtVector = new Vector3(0, 0.2f, 0);
+        static readonly Vector3 OffsetLookAtVector = new Vector3(0, OffsetY, 0);
 
         private const float MaxFieldOfView = 60;
 

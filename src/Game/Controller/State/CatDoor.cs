@@ -58,7 +58,7 @@ namespace Client.Game.Controller.State
 			actor.step = (int)Step.MoveToSofaPoint;
 
 			// X is random in 5 to 6 at the fixed door depth NailPointZ on the floor.
-			actor.targetPosition = new Vector3(Framework.Core.AMath.FRand(5.0f , 6.0f , 1000) , 0.0f , NailPointZ);
+			actor.targetPosition = new Vector3(Framework.Core.AMath.FRand(NailPointMinX , NailPointMaxX , 1000) , 0.0f , NailPointZ);
 			Vector3 vec = actor.targetPosition - actor.GetPosition();
 			actor.cachedTransform.localRotation = Quaternion.LookRotation(vec.normalized);
 			
