@@ -74,8 +74,8 @@ namespace Client.Game.Controller.CameraPlugin
         {
             cameraTransform.localPosition = bucketPosition;
 
-            var height = Mathf.Min(targetActor.GetCurrentWeight(), GameConfig.LIMIT_SCALE_WEIGHT);
-            var y = AMath.Liner(height, GameConfig.START_WEIGHT, GameConfig.LIMIT_SCALE_WEIGHT, bucketMinHeight,
+            var weight = Mathf.Min(targetActor.GetCurrentWeight(), GameConfig.LIMIT_SCALE_WEIGHT);
+            var y = AMath.Liner(weight, GameConfig.START_WEIGHT, GameConfig.LIMIT_SCALE_WEIGHT, bucketMinHeight,
                 bucketMaxHeight);
 
             var target = new Vector3(targetActor.cachedTransform.localPosition.x, y, targetActor.cachedTransform.localPosition.z);

@@ -102,17 +102,17 @@ namespace Client.Game.Controller.State
 
         private Vector3 GetJumpPosition()
         {
-            float z = 0.0f;
+            float x = 0.0f;
 
             bool find = true;
             while (find)
             {
                 // Re-rolls until the x is at least 0.3 from every reserved x; if every spot in the
                 // 1.5-wide range is taken, this loop never ends.
-                find = false; z = AMath.FRand(JumpPointMinX, JumpPointMaxX, 1000);
+                find = false; x = AMath.FRand(JumpPointMinX, JumpPointMaxX, 1000);
                 foreach (float mountPoint in SceneSingleton<ObjectManager>.Instance.SofaPositionList)
                 {
-                    if (Mathf.Abs(mountPoint - z) < JumpHeight)
+                    if (Mathf.Abs(mountPoint - x) < JumpHeight)
                     {
                         find = true;
                         break;
@@ -120,7 +120,7 @@ namespace Client.Game.Controller.State
                 }
             }
 
-            return new Vector3(z, 0, JumpPointZ);
+            return new Vector3(x, 0, JumpPointZ);
         }
 
         public override void OnUpdate(Base3DActor self)

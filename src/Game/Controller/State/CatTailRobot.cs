@@ -98,9 +98,9 @@ namespace Client.Game.Controller.State
 
 			// Dividing by half the magnitude gives a vector of length 2, so the cat moves at 2
 			// units per second whatever the distance.
-			var vv = difference / (difference.magnitude * 0.5f);
-			var speed = (vv) * Time.deltaTime;
-			actor.cachedTransform.localPosition += speed;
+			var velocity = difference / (difference.magnitude * 0.5f);
+			var move = velocity * Time.deltaTime;
+			actor.cachedTransform.localPosition += move;
 			// Keeps the cat on the ground plane at y = 0.
 			actor.cachedTransform.localPosition = new Vector3(actor.cachedTransform.localPosition.x, 0, actor.cachedTransform.localPosition.z);
 			// Within 1 unit the cat stops chasing and switches to the punch animation.
@@ -162,11 +162,11 @@ namespace Client.Game.Controller.State
 			Vector3 difference = actor.GetPosition() - robotActor.cachedTransform.localPosition;
 			actor.cachedTransform.localRotation = Quaternion.LookRotation(difference.normalized);
 
-			var vv = difference / (difference.magnitude * 0.5f);
+			var velocity = difference / (difference.magnitude * 0.5f);
 			// The extra factor of 2 makes fleeing twice as fast as chasing: 4 units per second.
-			var speed = (vv) * Time.deltaTime * 2;
+			var move = velocity * Time.deltaTime * 2;
 			// ConvertMoveArea keeps the fleeing cat inside its allowed area.
-			actor.cachedTransform.localPosition = actor.ConvertMoveArea(actor.cachedTransform.localPosition + speed);
+			actor.cachedTransform.localPosition = actor.ConvertMoveArea(actor.cachedTransform.localPosition + move);
 			actor.cachedTransform.localPosition = new Vector3(actor.cachedTransform.localPosition.x, 0, actor.cachedTransform.localPosition.z);
 
 			// Past 2.5 units the cat is far enough away and pauses for 0.2 seconds before chasing

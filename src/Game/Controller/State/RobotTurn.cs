@@ -19,8 +19,8 @@ namespace Client.Game.Controller.State
 			while (true)
 			{
 				rot = AMath.Rand(-180, 180);
-				var rr = Quaternion.Euler(0, rot, 0);
-				vector = rr * Vector3.forward;
+				var rotation = Quaternion.Euler(0, rot, 0);
+				vector = rotation * Vector3.forward;
 				if (actor.IsBgHit(actor.cachedTransform.localPosition + vector) == false)
 				{
 					break;
