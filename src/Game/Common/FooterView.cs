@@ -19,7 +19,7 @@ namespace Client.Game.Common
 	/// </summary>
 	public class  FooterView : SceneSingleton<FooterView>
 	{
-		public Action onclickdPlayButton = () => { };
+		public Action onClickedPlayButton = () => { };
 		public Action<int> onClickedNameButton = (c) => { };
 		public Action onClickedCameraButton = () => { };
 		public Action onClickedResetButton = () => { };
@@ -81,7 +81,7 @@ namespace Client.Game.Common
 			
 			if(!isActive)	{ return; }
 			
-			onclickdPlayButton();
+			onClickedPlayButton();
 		}
 
 		public void ShowActionDialog()

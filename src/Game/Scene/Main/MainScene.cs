@@ -245,7 +245,7 @@ namespace Client.Game.Scene.Main
             cameraController.ChangePlugin( cameraIndex, false );
 
             // ボタン系登録
-            footerView.onclickdPlayButton = () => { OnClickedPlayButton(); };
+            footerView.onClickedPlayButton = () => { OnClickedPlayButton(); };
             footerView.onClickedNameButton = (index) => { OnClickedNameButton(index); };
             footerView.onClickedCameraButton = () => { OnClickedCameraButton(); };
             footerView.onClickedTwitterButton = () => { OnClickedTwitterButton(); };
@@ -395,9 +395,8 @@ namespace Client.Game.Scene.Main
 
         private void SaveModel()
         {
-            // Despite its name, this holds the highest stress among all cats, because it starts at
-            // 0 and is only ever raised.
-            int minStress = 0;
+            // The highest stress among all cats: it starts at 0 and is only ever raised.
+            int highestStress = 0;
             int nowSec = (int)Utility.GetUnixTime();
 
             // Every actor of type Chara is cast to CatActor, so any other actor type in that list
@@ -406,19 +405,19 @@ namespace Client.Game.Scene.Main
             {
                 if (actorList != null)
                 {
-                    foreach(Base3DActor a in actorList) {
-                        CatActor t = (CatActor)a;
-                        t.model.weight = t.GetCurrentWeight();
-                        t.model.stress = t.GetCurrentStress();
-                        t.model.Save();
+                    foreach(Base3DActor actor in actorList) {
+                        CatActor cat = (CatActor)actor;
+                        cat.model.weight = cat.GetCurrentWeight();
+                        cat.model.stress = cat.GetCurrentStress();
+                        cat.model.Save();
                         // Every cat gets the same save time, taken once before the loop.
-                        t.timeModel.lastUpdateTime = nowSec;
-                        t.timeModel.Save();
-                        Debug.Log("Save weight:" + t.model.weight + " / stress:" + t.model.stress + " / time:" + t.timeModel.lastUpdateTime);
+                        cat.timeModel.lastUpdateTime = nowSec;
+                        cat.timeModel.Save();
+                        Debug.Log("Save weight:" + cat.model.weight + " / stress:" + cat.model.stress + " / time:" + cat.timeModel.lastUpdateTime);
 
-                        if (minStress < t.model.stress)
+                        if (highestStress < cat.model.stress)
                         {
-                            minStress = t.model.stress;
+                            highestStress = cat.model.stress;
                         }
                     }
 
@@ -427,15 +426,15 @@ namespace Client.Game.Scene.Main
 
                     // A notification is booked only if even the most stressed cat is still below
                     // the target. If the list is empty, the highest stress stays 0.
-                    if (minStress < maxStress)
+                    if (highestStress < maxStress)
                     {
                         // 通知
-                        int chabeAddStress = maxStress - minStress;
+                        int missingStress = maxStress - highestStress;
                         // Seconds until the target is reached are the missing stress divided by
                         // the amount added per step, times the step length in seconds. For
                         // example, 200 missing with 10 per step and a 60 s step gives 20 × 60 =
                         // 1200 s.
-                        int intervalSec = (int)(((double)chabeAddStress / (double)GameConfig.STRESS_ADD_PARAM) * GameConfig.STRESS_ADD_INTREVAL);
+                        int intervalSec = (int)(((double)missingStress / (double)GameConfig.STRESS_ADD_PARAM) * GameConfig.STRESS_ADD_INTREVAL);
                         DateTime nowTime = DateTime.Now;
                         DateTime nitTime = nowTime.AddSeconds(intervalSec);
                         Debug.Log("NitificationTime:" + nitTime.ToString());
@@ -710,10 +709,10 @@ namespace Client.Game.Scene.Main
             const int FirstInterval = 60 * 1;
             const int SecondInterval = 150;
             // The first ad comes after 60 s and every later one after 150 s.
-            int adIinterInterval = adInterCount == 0 ? FirstInterval : SecondInterval;
+            int adInterInterval = adInterCount == 0 ? FirstInterval : SecondInterval;
 
             // 指定した時間になったら
-            if (nowTime - lastTime > adIinterInterval)
+            if (nowTime - lastTime > adInterInterval)
             {
                 isShowInterstitial = true;
                 // From now on the count is always 1, never raised beyond it, so every later
@@ -722,18 +721,18 @@ namespace Client.Game.Scene.Main
                 AdMob.Instance.ShowInterstitial(() =>
                 {
                     // 広告表示終了
-                    int nowTime2 = (int)Utility.GetUnixTime();
+                    int closeTime = (int)Utility.GetUnixTime();
                     // The interval clock restarts when the ad closes, not when it opens.
-                    UserData.Instance.SetInt(AdSaveType.InterstitialTime.ToString(), nowTime2);
+                    UserData.Instance.SetInt(AdSaveType.InterstitialTime.ToString(), closeTime);
 
                     // 前回取得から1分以上かを見る
-                    int lastTime2 = UserData.Instance.GetInt("LastHeartGetTime");
+                    int lastHeartGetTime = UserData.Instance.GetInt("LastHeartGetTime");
                     // The 10-heart reward is given at most once every 60 s; any ad that closes
                     // sooner gives nothing.
-                    if (nowTime2 - lastTime2 >= 60)
+                    if (closeTime - lastHeartGetTime >= 60)
                     {
                         // 取得
-                        UserData.Instance.SetInt("LastHeartGetTime", nowTime2);
+                        UserData.Instance.SetInt("LastHeartGetTime", closeTime);
                         HeartController.Instance.Add(10);
 
                         // 取得したハートを見せる
