@@ -216,8 +216,8 @@ namespace Client.Game.Dialog
         /// </summary>
         public int GetInterval()
         {
-            var lastSavedIndex =UserData.Instance.GetInt(GameConfig.SaveKey.MovieTime.ToString(),0);
-            var interval = (int)(Utility.GetUnixTime () - lastSavedIndex);
+            var movieStartTime =UserData.Instance.GetInt(GameConfig.SaveKey.MovieTime.ToString(),0);
+            var interval = (int)(Utility.GetUnixTime () - movieStartTime);
             return Mathf.Max(3600-interval,0);
         }
         /// <summary>

@@ -88,39 +88,39 @@ namespace Client.Game.Dialog
             this.hatPrefabBaseName = "Prefabs/Objects/Hats/Hat{0}";
             // Cost per hat by position; its count sets how many buttons are built, so hatImageList
             // and hatName must have at least as many entries.
-            List<int> list = new List<int>();
-            list.Add(500);
-            list.Add(1000);
-            list.Add(1000);
-            list.Add(1000);
-            list.Add(1000);
-            list.Add(1500);
-            list.Add(1500);
-            list.Add(1500);
-            list.Add(1500);
-            list.Add(1500);
-            list.Add(2000);
-            list.Add(2000);
-            list.Add(2000);
-            list.Add(2000);
-            this.hatBuyCostList = list;
+            List<int> costList = new List<int>();
+            costList.Add(500);
+            costList.Add(1000);
+            costList.Add(1000);
+            costList.Add(1000);
+            costList.Add(1000);
+            costList.Add(1500);
+            costList.Add(1500);
+            costList.Add(1500);
+            costList.Add(1500);
+            costList.Add(1500);
+            costList.Add(2000);
+            costList.Add(2000);
+            costList.Add(2000);
+            costList.Add(2000);
+            this.hatBuyCostList = costList;
             // Display names, matched to hatBuyCostList by index.
-            List<string> list2 = new List<string>();
-            list2.Add("牛仔帽");
-            list2.Add("警察帽");
-            list2.Add("蒂罗尔帽");
-            list2.Add("丝绸帽");
-            list2.Add("草帽");
-            list2.Add("作业帽");
-            list2.Add("狩猎帽");
-            list2.Add("西部帽");
-            list2.Add("棒球帽");
-            list2.Add("细条帽");
-            list2.Add("海洋帽");
-            list2.Add("贝雷帽");
-            list2.Add("蘑菇帽");
-            list2.Add("登山帽");
-            this.hatName = list2;
+            List<string> nameList = new List<string>();
+            nameList.Add("牛仔帽");
+            nameList.Add("警察帽");
+            nameList.Add("蒂罗尔帽");
+            nameList.Add("丝绸帽");
+            nameList.Add("草帽");
+            nameList.Add("作业帽");
+            nameList.Add("狩猎帽");
+            nameList.Add("西部帽");
+            nameList.Add("棒球帽");
+            nameList.Add("细条帽");
+            nameList.Add("海洋帽");
+            nameList.Add("贝雷帽");
+            nameList.Add("蘑菇帽");
+            nameList.Add("登山帽");
+            this.hatName = nameList;
             this.buttonList = new List<HatButton>();
         }
 
@@ -153,11 +153,11 @@ namespace Client.Game.Dialog
                 Button button = gameObject.GetComponent<Button>();
                 this.AddButtonEvent(button, i);
 
-                HatButton hb = gameObject.GetComponent<HatButton>();
-                this.buttonList.Add(hb);
+                HatButton hatButton = gameObject.GetComponent<HatButton>();
+                this.buttonList.Add(hatButton);
 
-                hb.SetSprite(this.hatImageList[i]);
-                hb.SetText(this.hatName[i], this.hatBuyCostList[i]);
+                hatButton.SetSprite(this.hatImageList[i]);
+                hatButton.SetText(this.hatName[i], this.hatBuyCostList[i]);
             }
 
             this.UpdateActiveButton();

@@ -37,10 +37,10 @@ namespace Client.Game.Dialog
             {
             }
 
-            public ButtonData(int index, string stateName)
+            public ButtonData(int index, string name)
             {
                 this.index = index;
-                this.name = stateName;
+                this.name = name;
             }
         }
 
@@ -121,14 +121,14 @@ namespace Client.Game.Dialog
                 else if (i == 3)
                 {
                     this.cameraText = textComp;
-                    int v = UserData.Instance.GetInt(GameConfig.SaveKey.CameraScrollScale.ToString());
+                    int scrollScale = UserData.Instance.GetInt(GameConfig.SaveKey.CameraScrollScale.ToString());
                     // A stored 0 means never set, so it is replaced with the default 10 (x1.00).
-                    if (v == 0)
+                    if (scrollScale == 0)
                     {
                         UserData.Instance.SetInt(GameConfig.SaveKey.CameraScrollScale.ToString(), 10);
-                        v = 10;
+                        scrollScale = 10;
                     }
-                    textComp.text = string.Format(buttonData.name, v / 10.0f);
+                    textComp.text = string.Format(buttonData.name, scrollScale / 10.0f);
                 }
                 else
                 {
@@ -232,16 +232,16 @@ namespace Client.Game.Dialog
                     UpdateSoundText(this.seText, this.buttonList[index].name, SoundManager.Instance.volume.SE);
                     break;
                 case 3:
-                    int v = UserData.Instance.GetInt(GameConfig.SaveKey.CameraScrollScale.ToString());
+                    int scrollScale = UserData.Instance.GetInt(GameConfig.SaveKey.CameraScrollScale.ToString());
                     // Steps by 0.2 from x0.2 up to x2.0, then wraps back to x0.2.
-                    v += 2;
-                    if (v > 20)
+                    scrollScale += 2;
+                    if (scrollScale > 20)
                     {
-                        v = 2;
+                        scrollScale = 2;
                     }
-                    UserData.Instance.SetInt(GameConfig.SaveKey.CameraScrollScale.ToString(), v);
-                    SceneSingleton<CameraController>.Instance.SetScrollScale(v / 10.0f);
-                    this.cameraText.text = string.Format(this.buttonList[index].name, v / 10.0f);
+                    UserData.Instance.SetInt(GameConfig.SaveKey.CameraScrollScale.ToString(), scrollScale);
+                    SceneSingleton<CameraController>.Instance.SetScrollScale(scrollScale / 10.0f);
+                    this.cameraText.text = string.Format(this.buttonList[index].name, scrollScale / 10.0f);
                     break;
                 // Two confirmations before starting over. Saving an empty id list and resetting
                 // hearts clears progress; the full save wipe happens only in debug builds.

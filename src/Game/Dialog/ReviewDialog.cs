@@ -16,19 +16,19 @@ namespace Client.Game.Dialog
         public static bool Resume(string decide, string cancel,
             string title, string comment)
         {
-            int hide_key = UserData.Instance.GetInt(HIDE_KEY, 0);
-            if (hide_key != 0)
+            int hidden = UserData.Instance.GetInt(HIDE_KEY, 0);
+            if (hidden != 0)
             {
                 return false;
             }
 
             // The counter keeps rising past 40, so no later prompt appears.
-            int n = UserData.Instance.GetInt(SAVE_KEY, 0) + 1;
-            UserData.Instance.SetInt(SAVE_KEY, n);
+            int resumeCount = UserData.Instance.GetInt(SAVE_KEY, 0) + 1;
+            UserData.Instance.SetInt(SAVE_KEY, resumeCount);
 
-            foreach (int idx in DIALOG_COUNT)
+            foreach (int dialogCount in DIALOG_COUNT)
             {
-                if (n == idx)
+                if (resumeCount == dialogCount)
                 {
                     DialogManager.Instance.SetLabel(decide, cancel, "Close");
                     DialogManager.Instance.ShowSelectDialog(

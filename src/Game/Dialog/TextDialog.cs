@@ -52,8 +52,8 @@ namespace Client.Game.Dialog
 			// Height = title + 20 gap + message + 160 padding; a 50 title and 100 message give
 			// 330.
 			const float space = 20f;
-			float margin = titleText.GetComponent<RectTransform>().sizeDelta.y + space + messageText.GetComponent<RectTransform>().sizeDelta.y + 60f + 100f;
-            dialog.sizeDelta = new Vector2(dialog.sizeDelta.x, margin);
+			float height = titleText.GetComponent<RectTransform>().sizeDelta.y + space + messageText.GetComponent<RectTransform>().sizeDelta.y + 60f + 100f;
+            dialog.sizeDelta = new Vector2(dialog.sizeDelta.x, height);
         }
 
         public override void OnClick()
