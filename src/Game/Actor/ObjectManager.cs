@@ -182,7 +182,7 @@ namespace Client.Game.Actor
 		/// Saves both the parameter model and a growth time model stamped now, so growth starts
 		/// counting from creation.
 		/// </summary>
-		public int CreateCatData(int id, int initHeight, int texture = 0)
+		public int CreateCatData(int id, int initWeight, int texture = 0)
 		{
 			var now = System.DateTime.Now;
 
@@ -192,7 +192,7 @@ namespace Client.Game.Actor
 				"名無しのねこ",
 				now.ToShortDateString(),
 				GameConfig.DEFAULT_STRESS,
-				initHeight,
+				initWeight,
 				texture
 			);
 

@@ -97,9 +97,9 @@ namespace Client.Game.View
 			catParam.SetComment(comment);
 		}
 		
-		public void SetWeight(int currentHeight)
+		public void SetWeight(int weight)
 		{
-			catParam.SetWeight(currentHeight);
+			catParam.SetWeight(weight);
 		}
 		
 		public void SetStress(int currentStress)
